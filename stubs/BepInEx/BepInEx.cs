@@ -15,17 +15,12 @@ namespace BepInEx
     {
         public BepInPlugin(string GUID, string Name, string Version)
         {
-            this.GUID = GUID;
             this.Name = Name;
-            this.Version = new Version(Version);
         }
 
-        public string GUID { get; }
         public string Name { get; }
-        public Version Version { get; }
     }
 
-    /// <summary>Made by the loader with AddComponent; its settings and log are named after the plug-in.</summary>
     public abstract class BaseUnityPlugin : MonoBehaviour
     {
         protected BaseUnityPlugin()
@@ -46,7 +41,6 @@ namespace BepInEx.Configuration
     {
         private readonly Dictionary<string, ConfigEntryBase> _entries = new Dictionary<string, ConfigEntryBase>();
 
-        /// <summary>The entry of that key, made with the default value on the first call.</summary>
         public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, string description)
         {
             if (_entries.TryGetValue(key, out ConfigEntryBase known)) return (ConfigEntry<T>)known;
@@ -84,7 +78,6 @@ namespace BepInEx.Configuration
             _value = defaultValue;
         }
 
-        /// <summary>Setting another value raises SettingChanged.</summary>
         public T Value
         {
             get { return _value; }

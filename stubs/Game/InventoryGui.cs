@@ -64,7 +64,6 @@ public class InventoryGui : MonoBehaviour
         label.gameObject.AddComponent<Localize>();
     }
 
-    /// <summary>A child rect anchored and pivoted at its parent's bottom-left corner.</summary>
     private static RectTransform Child(string name, Transform parent, float x, float y, float width, float height)
     {
         var rect = (RectTransform)new GameObject(name, typeof(RectTransform)).transform;

@@ -25,7 +25,6 @@ namespace UnityEngine
             return _id;
         }
 
-        /// <summary>Copies the object with its children and components; the copy is parented under parent.</summary>
         public static GameObject Instantiate(GameObject original, Transform parent, bool worldPositionStays)
         {
             GameObject copy = original.Copy();
@@ -225,7 +224,6 @@ namespace UnityEngine
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta;
 
-        /// <summary>Bottom-left, top-left, top-right, bottom-right.</summary>
         public void GetWorldCorners(Vector3[] fourCornersArray)
         {
             Rect r = WorldRect();
