@@ -1,4 +1,3 @@
-using System;
 using AllfathersGrasp.Grasp;
 using TMPro;
 using UnityEngine;
