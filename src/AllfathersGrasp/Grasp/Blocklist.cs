@@ -130,8 +130,7 @@ namespace AllfathersGrasp.Grasp
 
         private void Raise()
         {
-            var handler = Changed;
-            if (handler != null) handler();
+            Changed?.Invoke();
         }
     }
 }
