@@ -332,13 +332,13 @@ namespace AllfathersGrasp.Ui
             if (_styledFor == size && _rule != null) return;
             _styledFor = size;
 
-            var heading = PanelFont.Body;
+            var font = PanelFont.Body;
 
-            _title = PanelText.Styled(heading, Mathf.RoundToInt(size * 1.35f), PanelText.Ui(PanelText.WindowName));
-            _hint = PanelText.Styled(heading, Mathf.RoundToInt(size * 0.85f), PanelText.Ui(PanelText.Quiet));
+            _title = PanelText.Styled(font, Mathf.RoundToInt(size * 1.35f), PanelText.Ui(PanelText.WindowName));
+            _hint = PanelText.Styled(font, Mathf.RoundToInt(size * 0.85f), PanelText.Ui(PanelText.Quiet));
             _hint.wordWrap = true;
 
-            _action = PanelText.Styled(heading, size, PanelText.Ui(PanelText.Reading));
+            _action = PanelText.Styled(font, size, PanelText.Ui(PanelText.Reading));
 
             _rule = PanelText.Solid(new Color(0.75f, 0.63f, 0.36f, 0.55f));
             _tileBed = PanelText.Solid(new Color(0.04f, 0.04f, 0.05f, 0.55f));
