@@ -25,7 +25,7 @@ namespace AllfathersGrasp
                 "Language of the button and the panel; Game follows the game's own setting.");
 
             // Off gives auto-pickup back to the drops the list took it from; on takes it again.
-            Enabled.SettingChanged += (a, b) => Enforcer.ApplyAll();
+            Enabled.SettingChanged += (sender, args) => Enforcer.ApplyAll();
         }
     }
 }

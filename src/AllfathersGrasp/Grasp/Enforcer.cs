@@ -19,7 +19,7 @@ namespace AllfathersGrasp.Grasp
             List = Blocklist.Parse(ModConfig.Blocked.Value);
             List.Changed += OnChanged;
 
-            ModConfig.Blocked.SettingChanged += (a, b) =>
+            ModConfig.Blocked.SettingChanged += (sender, args) =>
             {
                 // OnChanged writes this entry too, so skip when it already matches the list.
                 if (List.ToConfigString() == ModConfig.Blocked.Value) return;
